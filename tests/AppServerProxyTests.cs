@@ -18,10 +18,16 @@ namespace AppServerClient.Tests
             this.service = service;
         }
 
-        private AppServerProxy Login()
+        private AppServerProxy Connect()
         {
             AppServerProxy proxy = new AppServerProxy();
             proxy.Set_Appserver(this.service.BaseAddress, StandInService.ServicePath);
+            return proxy;
+        }
+
+        private AppServerProxy Login()
+        {
+            AppServerProxy proxy = this.Connect();
             object station;
             string error;
             Assert.Equal(0, proxy.ProgramLogin(new object[] { "CC", "80012345" }, out station, out error));
@@ -31,9 +37,8 @@ namespace AppServerClient.Tests
         [Fact]
         public void ProgramLogin_LogsInAndReturnsStationData()
         {
-            using (AppServerProxy proxy = new AppServerProxy())
+            using (AppServerProxy proxy = this.Connect())
             {
-                proxy.Set_Appserver(this.service.BaseAddress, StandInService.ServicePath);
                 object station;
                 string error;
                 Assert.Equal(0, proxy.ProgramLogin(new object[] { "CC", "80012345", "PC01" }, out station, out error));
@@ -252,9 +257,8 @@ namespace AppServerClient.Tests
         [Fact]
         public void ProgramLogin_RefusedByTheService_ReturnsOneWithItsText()
         {
-            using (AppServerProxy proxy = new AppServerProxy())
+            using (AppServerProxy proxy = this.Connect())
             {
-                proxy.Set_Appserver(this.service.BaseAddress, StandInService.ServicePath);
                 object station;
                 string error;
                 Assert.Equal(1, proxy.ProgramLogin(new object[] { "CC", "" }, out station, out error));
