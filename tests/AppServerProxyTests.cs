@@ -255,18 +255,6 @@ namespace AppServerClient.Tests
         }
 
         [Fact]
-        public void ProgramLogin_RefusedByTheService_ReturnsOneWithItsText()
-        {
-            using (AppServerProxy proxy = this.Connect())
-            {
-                object station;
-                string error;
-                Assert.Equal(1, proxy.ProgramLogin(new object[] { "CC", "" }, out station, out error));
-                Assert.Equal("numero de documento no informado", error);
-            }
-        }
-
-        [Fact]
         public void DroppedConnection_RetryingMemberReconnectsAndOtherRaises()
         {
             AppServerProxy notRetrying = this.Login();
@@ -283,13 +271,14 @@ namespace AppServerClient.Tests
         }
 
         [Fact]
-        public void DroppedConnection_RefusedLoginReplayRaisesTheServiceText()
+        public void RefusedLogin_ReturnsOneWithItsText_AndItsReplayRaisesIt()
         {
             using (AppServerProxy proxy = this.Login())
             {
                 object station;
                 string error;
                 Assert.Equal(1, proxy.ProgramLogin(new object[] { "CC", "" }, out station, out error));
+                Assert.Equal("numero de documento no informado", error);
                 this.service.Restart();
                 object owner = "own";
                 COMException ex = Assert.Throws<COMException>(() => proxy.AS_GetParams("dspA", ref owner));
