@@ -32,6 +32,11 @@ namespace AppServerClient
         /// after a reconnect, so it must be set by a normal login before any retry can succeed.
         /// </summary>
         private object g_data_in;
+        /// <summary>
+        /// This holds the input of the last successful AsignaEmpresa call. InicializaServer assigns
+        /// it again on the new session after replaying the login.
+        /// </summary>
+        private object g_empresa_in;
         private object g_data_out;
         private string g_Txterror;
         /// <summary>
@@ -50,7 +55,7 @@ namespace AppServerClient
         }
 
         /// <summary>
-        /// This rebuilds the channel and replays the last login before a single retry. The contract
+        /// This rebuilds the channel and replays the last login and company assignment before a single retry. The contract
         /// requires a session, so a new channel starts a new server session. The order matters:
         /// Set_Appserver must run first because ProgramLogin calls the new channel. If the login
         /// returns 1, a COMException with the server's error text is raised. A result of 0, which
@@ -67,6 +72,10 @@ namespace AppServerClient
             {
                 throw new COMException(this.g_Txterror);
             }
+            if (this.g_empresa_in != null)
+            {
+                this.AsignaEmpresa(this.g_empresa_in);
+            }
         }
 
         /// <summary>
@@ -81,8 +90,12 @@ namespace AppServerClient
         {
             this.g_valueA = valueA;
             this.g_valueB = valueB;
-            // Each call builds a fresh channel from the discovery values. Any session state held
-            // on the server for the previous channel is not carried over.
+            // Each call builds a fresh channel from the discovery values. The previous channel is
+            // aborted, and any session state held on the server for it is not carried over.
+            if (this.com != null)
+            {
+                ((IClientChannel)this.com).Abort();
+            }
             this.com = new KactusDiscovery.ServiceWrapper<IKNmZenvovexWCF>(valueA, valueB).Channel;
         }
 
@@ -636,10 +649,10 @@ namespace AppServerClient
             try
             {
                 // The company is assigned on the server session behind the current channel. A
-                // reconnect starts a new session, and this method is not called again
-                // automatically.
+                // reconnect starts a new session, where InicializaServer assigns it again.
                 object[] p_dat_in = (object[])pDataIN;
                 com.AsignaEmpresa(p_dat_in);
+                this.g_empresa_in = pDataIN;
 
             }
             catch (FaultException ex)

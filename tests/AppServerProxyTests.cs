@@ -260,6 +260,7 @@ namespace AppServerClient.Tests
             AppServerProxy notRetrying = this.Login();
             using (AppServerProxy retrying = this.Login())
             {
+                retrying.AsignaEmpresa(new object[] { "EMP01" });
                 this.service.Restart();
                 COMException ex = Assert.Throws<COMException>(() => notRetrying.GenerarRMT(new object[] { 1 }));
                 Assert.EndsWith(Inactivity, ex.Message);
@@ -267,6 +268,10 @@ namespace AppServerClient.Tests
                 object parameters = new object[] { 1 };
                 object owner = "own";
                 Assert.Equal(new object[] { "dspA", "SELECT *", new object[] { 1 } }, retrying.AS_GetRecords("dspA", -1, out count, 0, "SELECT *", ref parameters, ref owner));
+                object rows;
+                string error;
+                Assert.Equal(0, retrying.EjecutarSQL(new object[] { "SELECT 1" }, out rows, out error));
+                Assert.Equal(new object[] { "EMP01", "SELECT 1" }, rows);
             }
         }
 
