@@ -21,7 +21,7 @@ namespace AppServerClient
         /// Appended after the exception type name whenever a timeout or a dropped connection is
         /// reported to the COM caller without a retry. The text tells the user to log in again.
         /// </summary>
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string InactivityMessage = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
         /// <summary>
         /// This is the WCF channel for the session-bound service contract. Set_Appserver must
         /// assign it before any other member is called, or every call fails on a null reference.
@@ -255,7 +255,7 @@ namespace AppServerClient
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -286,7 +286,7 @@ namespace AppServerClient
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -319,7 +319,7 @@ namespace AppServerClient
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -364,7 +364,7 @@ namespace AppServerClient
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -398,7 +398,7 @@ namespace AppServerClient
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -496,11 +496,11 @@ namespace AppServerClient
             {
                 // Generic never reconnects. A dropped connection and a timeout both produce the
                 // type name followed by the inactivity message.
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + Message);
+                throw new COMException(e.GetType().FullName + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -526,11 +526,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -556,11 +556,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -595,11 +595,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -627,11 +627,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -661,11 +661,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
@@ -755,11 +755,11 @@ namespace AppServerClient
             }
             catch (CommunicationException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (TimeoutException e)
             {
-                throw new COMException(e.GetType().FullName + "  " + Message);
+                throw new COMException(e.GetType().FullName + "  " + InactivityMessage);
             }
             catch (Exception e)
             {
