@@ -26,7 +26,7 @@ namespace AppServerClient
         /// This is the WCF channel for the session-bound service contract. Set_Appserver must
         /// assign it before any other member is called, or every call fails on a null reference.
         /// </summary>
-        private IKNmZenvovexWCF com;
+        private IKNmZenvovexWCF service;
         /// <summary>
         /// This holds the login input from the last ProgramLogin call. InicializaServer replays it
         /// after a reconnect, so it must be set by a normal login before any retry can succeed.
@@ -92,11 +92,11 @@ namespace AppServerClient
             this.g_valueB = valueB;
             // Each call builds a fresh channel from the discovery values. The previous channel is
             // aborted, and any session state held on the server for it is not carried over.
-            if (this.com != null)
+            if (this.service != null)
             {
-                ((IClientChannel)this.com).Abort();
+                ((IClientChannel)this.service).Abort();
             }
-            this.com = new KactusDiscovery.ServiceWrapper<IKNmZenvovexWCF>(valueA, valueB).Channel;
+            this.service = new KactusDiscovery.ServiceWrapper<IKNmZenvovexWCF>(valueA, valueB).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
@@ -121,7 +121,7 @@ namespace AppServerClient
             // so it reaches the COM caller unwrapped.
             try
             {
-                object res = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 // A null result is turned into DBNull, so the COM caller receives a null VARIANT
                 // rather than an empty one.
                 return res ?? DBNull.Value;
@@ -135,14 +135,14 @@ namespace AppServerClient
                 // This retries once after a reconnect. Updates already applied by a call whose
                 // reply was lost may be sent a second time.
                 this.InicializaServer();
-                object res = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 return res ?? DBNull.Value;
             }
             catch (TimeoutException)
             {
                 // A timeout is treated like a dropped connection here: reconnect, then retry once.
                 this.InicializaServer();
-                object res = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 return res ?? DBNull.Value;
             }
             catch (Exception e)
@@ -182,7 +182,7 @@ namespace AppServerClient
             {
                 // Any parameter values the service returns in data_in are not copied back to the
                 // caller.
-                object res = com.AS_GetRecords(ProviderName, Count,
+                object res = service.AS_GetRecords(ProviderName, Count,
                     out RecsOut, Options, CommandText, ref data_in, ref OwnerData);
                 // The caller's Params is always replaced with an empty string after a successful
                 // call, whatever the service returned.
@@ -198,7 +198,7 @@ namespace AppServerClient
                 // This reconnects and repeats the same query once. data_in is reused, so if the
                 // failed call changed it, the retry sends the changed contents.
                 this.InicializaServer();
-                object res = com.AS_GetRecords(ProviderName, Count,
+                object res = service.AS_GetRecords(ProviderName, Count,
                     out RecsOut, Options, CommandText, ref data_in, ref OwnerData);
                 Params = "";
                 return res;
@@ -206,7 +206,7 @@ namespace AppServerClient
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object res = com.AS_GetRecords(ProviderName, Count,
+                object res = service.AS_GetRecords(ProviderName, Count,
                     out RecsOut, Options, CommandText, ref data_in, ref OwnerData);
                 Params = "";
                 return res;
@@ -240,7 +240,7 @@ namespace AppServerClient
             
             try
             {
-                return com.AS_DataRequest(ProviderName, data_in);
+                return service.AS_DataRequest(ProviderName, data_in);
             }
             catch (FaultException ex)
             {
@@ -251,7 +251,7 @@ namespace AppServerClient
                 // Only a dropped connection is retried here. A timeout in this method is reported
                 // to the caller with the inactivity message.
                 this.InicializaServer();
-                return com.AS_DataRequest(ProviderName, data_in);
+                return service.AS_DataRequest(ProviderName, data_in);
             }
             catch (TimeoutException e)
             {
@@ -273,7 +273,7 @@ namespace AppServerClient
             {
                 // This reads the provider list and follows the same rules as AS_DataRequest: one
                 // retry after a reconnect, and no retry on a timeout.
-                return com.AS_GetProviderNames();
+                return service.AS_GetProviderNames();
             }
             catch (FaultException ex)
             {
@@ -282,7 +282,7 @@ namespace AppServerClient
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return com.AS_GetProviderNames();
+                return service.AS_GetProviderNames();
             }
             catch (TimeoutException e)
             {
@@ -306,7 +306,7 @@ namespace AppServerClient
             {
                 // OwnerData is passed by reference and may be changed by the service. On a retry,
                 // the value from the failed attempt is passed again.
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return service.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -315,7 +315,7 @@ namespace AppServerClient
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return service.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException e)
             {
@@ -351,7 +351,7 @@ namespace AppServerClient
             {
                 // RequestType is sent unchanged. On a dropped connection the row request is
                 // repeated once after reconnecting.
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return service.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -360,7 +360,7 @@ namespace AppServerClient
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return service.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException e)
             {
@@ -386,7 +386,7 @@ namespace AppServerClient
             {
                 // This method never retries. A dropped connection is reported at once with the
                 // exception message alone, and a timeout with the inactivity message.
-                com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+                service.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
             }
             catch (FaultException ex)
             {
@@ -432,7 +432,7 @@ namespace AppServerClient
 
                 // The service's result is returned as it is. InicializaServer treats only 1 as a
                 // failed login.
-                var res = com.ProgramLogin(data_in, out result, out p_txtError);
+                var res = service.ProgramLogin(data_in, out result, out p_txtError);
                 p_data_out = result;
                 return res;
             }
@@ -484,7 +484,7 @@ namespace AppServerClient
             try
             {
                 object[] result;
-                var res = com.Generic(data_in, out result);
+                var res = service.Generic(data_in, out result);
                 pDataOUT = result;
                 return res;
             }
@@ -518,7 +518,7 @@ namespace AppServerClient
             {
                 // The service date is returned as it is. There is no retry, and failures are
                 // reported with two spaces between the type name and the message.
-                return com.BuscarFechaServidor();
+                return service.BuscarFechaServidor();
             }
             catch (FaultException ex)
             {
@@ -548,7 +548,7 @@ namespace AppServerClient
             {
                 // This call is never retried. A lost reply leaves unknown whether the server
                 // applied the update.
-                com.ActualizarSalidas(pStCodProg);
+                service.ActualizarSalidas(pStCodProg);
             }
             catch (FaultException ex)
             {
@@ -584,7 +584,7 @@ namespace AppServerClient
                 // COMException naming InvalidCastException.
                 object[] p_arr_programa = (object[])pArrPrograma;
                 object[] result;
-                com.BuscarPathProgramaArreglo(p_arr_programa, pStParams, pStTipUsua, pStCodUsua, out result);
+                service.BuscarPathProgramaArreglo(p_arr_programa, pStParams, pStTipUsua, pStCodUsua, out result);
                 // The result array is handed out as it is and may be null if the service returns
                 // none.
                 pDataOUT = result;
@@ -618,7 +618,7 @@ namespace AppServerClient
                 // The RMT is generated once only. A dropped connection is reported instead of
                 // retried, so the call is never sent twice.
                 object[] p_dat_in = (object[])pDataIN;
-                var res = com.GenerarRMT(p_dat_in);
+                var res = service.GenerarRMT(p_dat_in);
                 return res;
             }
             catch (FaultException ex)
@@ -651,7 +651,7 @@ namespace AppServerClient
                 // The company is assigned on the server session behind the current channel. A
                 // reconnect starts a new session, where InicializaServer assigns it again.
                 object[] p_dat_in = (object[])pDataIN;
-                com.AsignaEmpresa(p_dat_in);
+                service.AsignaEmpresa(p_dat_in);
                 this.g_empresa_in = pDataIN;
 
             }
@@ -690,7 +690,7 @@ namespace AppServerClient
                 object[] p_dat_in = (object[])pDataIN;
                 object[] result;
 
-                var res = com.EjecutarSQL(p_dat_in, out result, out pStError);
+                var res = service.EjecutarSQL(p_dat_in, out result, out pStError);
                 pDataOUT = result;
                 return res;
             }
@@ -708,7 +708,7 @@ namespace AppServerClient
                 object[] p_dat_in = (object[])pDataIN;
                 object[] result;
 
-                var res = com.EjecutarSQL(p_dat_in, out result, out pStError);
+                var res = service.EjecutarSQL(p_dat_in, out result, out pStError);
                 pDataOUT = result;
                 return res;
             }
@@ -720,7 +720,7 @@ namespace AppServerClient
                 object[] p_dat_in = (object[])pDataIN;
                 object[] result;
 
-                var res = com.EjecutarSQL(p_dat_in, out result, out pStError);
+                var res = service.EjecutarSQL(p_dat_in, out result, out pStError);
                 pDataOUT = result;
                 return res;
             }
@@ -745,7 +745,7 @@ namespace AppServerClient
                 object[] p_data_in = (object[])pDataIn;
                 object[] result;
 
-                var res = com.GenericMethod(p_data_in, out result, out pStError);
+                var res = service.GenericMethod(p_data_in, out result, out pStError);
                 pDataOut = result;
                 return res;
             }
@@ -774,11 +774,11 @@ namespace AppServerClient
         /// </summary>
         public void Dispose()
         {
-            if (this.com != null)
+            if (this.service != null)
             {
                 // The channel returned for the contract is cast to IClientChannel to reach its
                 // state and its Close and Abort methods.
-                IClientChannel channel = (IClientChannel)this.com;
+                IClientChannel channel = (IClientChannel)this.service;
                 // Close on a faulted channel throws, so a faulted channel is aborted instead.
                 if (channel.State == CommunicationState.Faulted)
                 {
