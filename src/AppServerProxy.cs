@@ -121,10 +121,9 @@ namespace AppServerClient
             // so it reaches the COM caller unwrapped.
             try
             {
-                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 // A null result is turned into DBNull, so the COM caller receives a null VARIANT
                 // rather than an empty one.
-                return res ?? DBNull.Value;
+                return service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData) ?? DBNull.Value;
             }
             catch (FaultException ex)
             {
@@ -135,15 +134,13 @@ namespace AppServerClient
                 // This retries once after a reconnect. Updates already applied by a call whose
                 // reply was lost may be sent a second time.
                 this.InicializaServer();
-                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return res ?? DBNull.Value;
+                return service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData) ?? DBNull.Value;
             }
             catch (TimeoutException)
             {
                 // A timeout is treated like a dropped connection here: reconnect, then retry once.
                 this.InicializaServer();
-                object res = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                return res ?? DBNull.Value;
+                return service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData) ?? DBNull.Value;
             }
             catch (Exception e)
             {
@@ -618,8 +615,7 @@ namespace AppServerClient
                 // The RMT is generated once only. A dropped connection is reported instead of
                 // retried, so the call is never sent twice.
                 object[] p_dat_in = (object[])pDataIN;
-                var res = service.GenerarRMT(p_dat_in);
-                return res;
+                return service.GenerarRMT(p_dat_in);
             }
             catch (FaultException ex)
             {
